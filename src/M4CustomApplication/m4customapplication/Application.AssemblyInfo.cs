@@ -12,6 +12,7 @@ namespace M4CustomApplication
             Startup += OnApplicationStartup;
             Exit += OnApplicationExit;
             DispatcherUnhandledException += ApplicationDispatcherUnhandledException;
+            AppDomain.CurrentDomain.UnhandledException += OnAppDomainUnhandledException;
         }
 
         private void OnApplicationStartup(object sender, System.Windows.StartupEventArgs e)
@@ -47,6 +48,8 @@ namespace M4CustomApplication
 
         private void ApplicationDispatcherUnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
         {
+            OnUnhandledException(e.Exception);
+            e.Handled = true;
         }
 
         private void OnAppDomainUnhandledException(object sender, System.UnhandledExceptionEventArgs args)
