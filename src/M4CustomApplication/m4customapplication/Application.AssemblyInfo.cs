@@ -70,7 +70,7 @@ namespace M4CustomApplication
                 LogException("Exception on Application.CloseApplication.", ex);
             }
 
-            System.Windows.Application.Current.Shutdown(99);
+            Dispatcher.Invoke(() => System.Windows.Application.Current.Shutdown(99));
         }
 
         private void LogException(string sMessage, Exception exception)
