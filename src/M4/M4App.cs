@@ -19,11 +19,11 @@ namespace M4
 
         public static void SaveUserSettings() => Save("UserSettings.txt", UserSettings);
 
-        private static Dictionary<string, string> Load(string fileName)
+        internal static Dictionary<string, string> Load(string fileName)
         {
             var path = Path.Combine(DataFolder, fileName);
             if (!File.Exists(path)) return new Dictionary<string, string>();
-            return File.ReadAllLines(path).Select(line => line.Split(new[] { '=' }, 2)).ToDictionary(pair => pair[0], pair => pair[1]);
+            return File.ReadAllLines(path).Select(line => line.Split(new[] { '=' }, 2)).Where(pair => pair.Length == 2).GroupBy(pair => pair[0]).ToDictionary(group => group.Key, group => group.Last()[1]);
         }
 
         private static void Save(string fileName, Dictionary<string, string> values)

@@ -9,7 +9,6 @@ using Xunit;
 
 namespace M4.Tests
 {
-    // One class: the tests share M4App.DataFolder and must not run in parallel.
     public class M4AppTests
     {
         private readonly string _folder = M4App.DataFolder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
@@ -44,8 +43,9 @@ namespace M4.Tests
 
             Assert.Equal(new[] { false, true, false, true }, locks.Select(File.Exists));
             Assert.False(M4App.Session.IsOpen);
-            Assert.Contains("Main=main.db", File.ReadAllLines(Path.Combine(_folder, "UserDBDefinitions.txt")));
-            Assert.Contains("Theme=Dark", File.ReadAllLines(Path.Combine(_folder, "UserSettings.txt")));
+            Assert.Equal("main.db", M4App.Load("UserDBDefinitions.txt")["Main"]);
+            File.AppendAllLines(Path.Combine(_folder, "UserSettings.txt"), new[] { "", "Note" });
+            Assert.Equal("Dark", M4App.Load("UserSettings.txt")["Theme"]);
         }
 
         [Fact]
