@@ -16,18 +16,15 @@ namespace M4CustomApplication
         }
 
         private void OnApplicationStartup(object sender, System.Windows.StartupEventArgs e)
-        {                     
-            if (System.Deployment.Application.ApplicationDeployment.IsNetworkDeployed == true)
+        {
+            if (System.Deployment.Application.ApplicationDeployment.IsNetworkDeployed)
                 M4.M4App.AppProperties.AssemblyVersion = System.Deployment.Application.ApplicationDeployment.CurrentDeployment.CurrentVersion;
             else
-            {
-                var version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
-                M4.M4App.AppProperties.AssemblyVersion = version;
-            }
+                M4.M4App.AppProperties.AssemblyVersion = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
 
             M4ControlerWpf.AppControler.StartApplication();
         }
- 
+
         public void OnApplicationExit(object sender, System.Windows.ExitEventArgs e)
         {
             if (e != null && e.ApplicationExitCode == 99) return;
